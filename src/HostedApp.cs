@@ -34,7 +34,11 @@ namespace Wcct.Infrastructure {
             }
 
             setup.ShadowCopyFiles = "false";
-            setup.SandboxInterop = true;
+            // Mono's AppDomainSetup has no SandboxInterop, so it is set only where it exists.
+            var sandboxInterop = typeof(AppDomainSetup).GetProperty("SandboxInterop");
+            if (sandboxInterop != null) {
+                sandboxInterop.SetValue(setup, true, null);
+            }
 
             _domain = AppDomain.CreateDomain(friendlyName, null, setup);
         }
