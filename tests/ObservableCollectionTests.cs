@@ -1,0 +1,61 @@
+namespace Wcct.Infrastructure.Tests {
+    using System.Collections.Generic;
+    using System.Collections.Specialized;
+    using Xunit;
+
+    public class ObservableCollectionTests {
+        [Fact]
+        public void ReadOnlyViewFollowsItsList() {
+            var list = new SpecializedObservableCollection<string> { "a" };
+            ISpecializedObservableCollection<string> view = new ReadOnlySpecializedObservableCollection<string>(list);
+            var raised = Record(view);
+
+            list.Add("b");
+            list.Remove("a");
+
+            Assert.Equal(new[] { "b" }, view);
+            Assert.True(view.IsReadOnly);
+            Assert.Equal(new List<NotifyCollectionChangedAction> { NotifyCollectionChangedAction.Add, NotifyCollectionChangedAction.Remove },
+                raised.ConvertAll(e => e.Action));
+        }
+
+        [Fact]
+        public void ReplaceSwapsTheContentsInOneNotification() {
+            var collection = new ReplaceableSpecializedObservableCollection<string>();
+            var raised = Record(collection);
+
+            collection.Add("a");
+            collection.Replace(new[] { "b", "c" });
+
+            Assert.Equal(new[] { "b", "c" }, collection);
+            Assert.Equal(2, raised.Count);
+            Assert.Equal(NotifyCollectionChangedAction.Add, raised[0].Action);
+            Assert.Equal("a", Assert.Single(raised[0].NewItems));
+            Assert.Equal(NotifyCollectionChangedAction.Replace, raised[1].Action);
+            Assert.Equal(new[] { "b", "c" }, raised[1].NewItems);
+            Assert.Equal(new[] { "a" }, raised[1].OldItems);
+        }
+
+        [Fact]
+        public void ClearRaisesResetOnlyWhenThereWereItemsAndReplaceWithNullClears() {
+            var collection = new ReplaceableSpecializedObservableCollection<string>();
+            var raised = Record(collection);
+
+            collection.Clear();
+            Assert.Empty(raised);
+
+            collection.Add("a");
+            collection.Replace(null);
+
+            Assert.Empty(collection);
+            Assert.Equal(NotifyCollectionChangedAction.Reset, raised[1].Action);
+            Assert.Equal(2, raised.Count);
+        }
+
+        internal static List<NotifyCollectionChangedEventArgs> Record(INotifyCollectionChanged collection) {
+            var raised = new List<NotifyCollectionChangedEventArgs>();
+            collection.CollectionChanged += (s, e) => raised.Add(e);
+            return raised;
+        }
+    }
+}
