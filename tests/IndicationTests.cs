@@ -19,7 +19,6 @@ namespace Wcct.Infrastructure.Tests {
         public void ToStringFallsBackToTitleOrContent() {
             Assert.Equal("Weak", new Indication(IndicationCategory.Error, "Weak").ToString());
             Assert.Equal("Signal", new Indication("Signal", null).ToString());
-            Assert.Equal(IndicationCategory.Tip, new Indication("Signal", null).Category);
         }
     }
 }

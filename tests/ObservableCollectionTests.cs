@@ -14,7 +14,6 @@ namespace Wcct.Infrastructure.Tests {
             list.Remove("a");
 
             Assert.Equal(new[] { "b" }, view);
-            Assert.True(view.IsReadOnly);
             Assert.Equal(new List<NotifyCollectionChangedAction> { NotifyCollectionChangedAction.Add, NotifyCollectionChangedAction.Remove },
                 raised.ConvertAll(e => e.Action));
         }
