@@ -58,8 +58,7 @@ namespace Wcct.Infrastructure {
 
             lock (lockObj) {
                 KeyValueConfigurationElement value = collections[key];
-                // defaultVal applies only when the key is missing; a stored value that fails to
-                // convert returns default(T), for example 0 for int, not defaultVal.
+                // defaultVal applies when the key is missing or its stored value fails to convert.
                 if (value != null) {
                     try {
                         if (type == typeof(int)) {
@@ -88,6 +87,7 @@ namespace Wcct.Infrastructure {
                     catch (Exception e)
                     {
                         Logging.Info("GetValueByKey exception =" + e.Message);
+                        t = defaultVal;
                     }
                 }
                 else {

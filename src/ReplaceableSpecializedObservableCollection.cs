@@ -6,13 +6,14 @@ namespace Wcct.Infrastructure {
     using System.Collections.Specialized;
 
     /// <summary>
-    /// Collection whose whole contents can be swapped in one Replace notification.
+    /// Collection whose whole contents can be swapped in one Replace notification, or one Reset
+    /// when the length changes.
     /// </summary>
     public class ReplaceableSpecializedObservableCollection<T> : ISpecializedObservableCollection<T>, ICollection {
 
         public void Add(T item) {
             _list.Add(item);
-            var args = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, item);
+            var args = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, item, _list.Count - 1);
             RaiseCollectionChanged(args);
         }
 
@@ -48,11 +49,16 @@ namespace Wcct.Infrastructure {
             }
         }
 
-        /// <summary>
-        /// Raises no CollectionChanged, so listeners are not told about removals.
-        /// </summary>
         public bool Remove(T item) {
-            return _list.Remove(item);
+            var index = _list.IndexOf(item);
+            if (index < 0) {
+                return false;
+            }
+
+            _list.RemoveAt(index);
+            var args = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, item, index);
+            RaiseCollectionChanged(args);
+            return true;
         }
 
         public IEnumerator<T> GetEnumerator() {
@@ -103,9 +109,11 @@ namespace Wcct.Infrastructure {
                 _list.Add(item);
             }
 
-            // Both item lists start at index 0 and may differ in length; handlers must accept
-            // that.
-            var e = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, _list, oldItems, 0);
+            // Both item lists start at index 0; lists of different lengths are a Reset, since a
+            // Replace keeps the count.
+            var e = _list.Count == oldItems.Count
+                ? new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, _list, oldItems, 0)
+                : new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset);
             RaiseCollectionChanged(e);
         }
 

@@ -33,12 +33,12 @@ namespace Wcct.Infrastructure.Tests {
         }
 
         [Fact]
-        public void MissingKeyGivesTheDefaultAndUnconvertibleOrUnsupportedGivesDefaultOfT() {
+        public void MissingOrUnconvertibleGivesTheDefaultAndUnsupportedGivesDefaultOfT() {
             var settings = ConfigurationSettings.Default;
             settings.SetValueByKey("NotANumber", "abc");
 
             Assert.Equal(7, settings.GetValueByKey("Missing", 7));
-            Assert.Equal(0, settings.GetValueByKey("NotANumber", 7));
+            Assert.Equal(7, settings.GetValueByKey("NotANumber", 7));
             Assert.Equal(0L, settings.GetValueByKey("NotANumber", 7L));
         }
     }

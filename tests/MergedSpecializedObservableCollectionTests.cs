@@ -26,12 +26,16 @@ namespace Wcct.Infrastructure.Tests {
             merged.AddMergedCollection(new SpecializedObservableCollection<string> { "a", "b", "c", "d" });
             var second = new SpecializedObservableCollection<string> { "x", "y" };
             merged.AddMergedCollection(second);
+            var third = new ReplaceableSpecializedObservableCollection<string> { "p" };
+            merged.AddMergedCollection(third);
             var raised = ObservableCollectionTests.Record(merged);
 
             second.Add("z");
             second.RemoveAt(0);
             second.Move(0, 1);
             second[0] = "r";
+            third.Add("q");
+            third.Remove("p");
 
             Assert.Equal(NotifyCollectionChangedAction.Add, raised[0].Action);
             Assert.Equal(9, raised[0].NewStartingIndex);
@@ -43,7 +47,10 @@ namespace Wcct.Infrastructure.Tests {
             Assert.Equal(NotifyCollectionChangedAction.Replace, raised[3].Action);
             Assert.Equal(7, raised[3].NewStartingIndex);
             Assert.Equal(new[] { "r" }, raised[3].NewItems);
-            Assert.Equal(4, raised.Count);
+            Assert.Equal(10, raised[4].NewStartingIndex);
+            Assert.Equal(NotifyCollectionChangedAction.Remove, raised[5].Action);
+            Assert.Equal(9, raised[5].OldStartingIndex);
+            Assert.Equal(6, raised.Count);
         }
 
         [Fact]

@@ -24,15 +24,18 @@ namespace Wcct.Infrastructure.Tests {
             var raised = Record(collection);
 
             collection.Add("a");
-            collection.Replace(new[] { "b", "c" });
+            collection.Replace(new[] { "b" });
+            collection.Replace(new[] { "c", "d" });
 
-            Assert.Equal(new[] { "b", "c" }, collection);
-            Assert.Equal(2, raised.Count);
+            Assert.Equal(new[] { "c", "d" }, collection);
+            Assert.Equal(3, raised.Count);
             Assert.Equal(NotifyCollectionChangedAction.Add, raised[0].Action);
             Assert.Equal("a", Assert.Single(raised[0].NewItems));
             Assert.Equal(NotifyCollectionChangedAction.Replace, raised[1].Action);
-            Assert.Equal(new[] { "b", "c" }, raised[1].NewItems);
+            Assert.Equal(new[] { "b" }, raised[1].NewItems);
             Assert.Equal(new[] { "a" }, raised[1].OldItems);
+            // A different length is a Reset: a Replace keeps the count.
+            Assert.Equal(NotifyCollectionChangedAction.Reset, raised[2].Action);
         }
 
         [Fact]
