@@ -30,7 +30,7 @@ namespace Wcct.Infrastructure {
             if (File.Exists(configPath)) {
                 // The config file is used only when it exists beside the executable; the domain
                 // otherwise has none.
-                setup.ConfigurationFile = filePath + ".config";
+                setup.ConfigurationFile = configPath;
             }
 
             setup.ShadowCopyFiles = "false";
@@ -92,9 +92,9 @@ namespace Wcct.Infrastructure {
         private void Shutdown(bool retry) {
             try {
                 AppDomain.Unload(_domain);
-                var undload = Unloaded;
-                if (undload != null) {
-                    undload(this, EventArgs.Empty);
+                var unloaded = Unloaded;
+                if (unloaded != null) {
+                    unloaded(this, EventArgs.Empty);
                 }
             }
             catch (CannotUnloadAppDomainException ex) {
