@@ -12,9 +12,9 @@ namespace Wcct.Infrastructure {
         private ConfigurationSettings() {
             Logging.Info("Enter ConfigurationSettings");
             ExeConfigurationFileMap fileMap = new ExeConfigurationFileMap();
-            string configDir = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            configDir += @"\ExampleVendor\WiFiConnectivityConfigurationTool\Wcct.config";            
-            fileMap.ExeConfigFilename = configDir;
+            string configPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            configPath += @"\ExampleVendor\WiFiConnectivityConfigurationTool\Wcct.config";            
+            fileMap.ExeConfigFilename = configPath;
 
             // A config file that cannot be opened is deleted and opened again, which discards all
             // saved settings.
@@ -25,15 +25,15 @@ namespace Wcct.Infrastructure {
                 Logging.Info("ConfigurationSettings exception=" + e.Message);
                 // When the open fails and no file exists, externalConfig stays null and the next
                 // line throws, failing the type initializer.
-                if (File.Exists(configDir)) {
-                    Logging.Info("ConfigurationSettings exception and file exist=" + configDir);
-                    File.Delete(configDir);
+                if (File.Exists(configPath)) {
+                    Logging.Info("ConfigurationSettings exception and file exist=" + configPath);
+                    File.Delete(configPath);
                     this.externalConfig = ConfigurationManager.OpenMappedExeConfiguration(fileMap, ConfigurationUserLevel.None);
                 }
             }            
             collections = this.externalConfig.AppSettings.Settings;
 
-            Logging.Info("ConfigurationSettings path = " + configDir);
+            Logging.Info("ConfigurationSettings path = " + configPath);
         }
 
         private readonly System.Configuration.Configuration externalConfig;
@@ -111,8 +111,7 @@ namespace Wcct.Infrastructure {
                 if (value == null) {
                     // 不存在则添加
                     if (type == typeof(string)) {
-                        string str = val as string;
-                        collections.Add(key, str);
+                        collections.Add(key, val as string);
                     }
                     else {
                         collections.Add(key, val.ToString());
@@ -120,8 +119,7 @@ namespace Wcct.Infrastructure {
                 }
                 else {
                     if (type == typeof(string)) {
-                        string str = val as string;
-                        value.Value = str;
+                        value.Value = val as string;
                     }
                     else {
                         value.Value = val.ToString();
