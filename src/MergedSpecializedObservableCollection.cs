@@ -13,7 +13,7 @@ namespace Wcct.Infrastructure {
     public class MergedSpecializedObservableCollection<T> : ISpecializedObservableCollection<T>, ICollection, IWeakEventListener {
         public MergedSpecializedObservableCollection() {
             _list = new SpecializedObservableCollection<T>();
-            _mergedCollection = new List<ISpecializedObservableCollection<T>>();
+            _mergedCollections = new List<ISpecializedObservableCollection<T>>();
             // Weak listeners keep merged collections from holding this instance alive; the local
             // list's events are forwarded unchanged.
             CollectionChangedEventManager.AddListener(_list, this);
@@ -30,11 +30,11 @@ namespace Wcct.Infrastructure {
         /// list's own Reset reaches subscribers.
         /// </summary>
         public void Clear() {
-            foreach (var collection in _mergedCollection) {
+            foreach (var collection in _mergedCollections) {
                 CollectionChangedEventManager.RemoveListener(collection, this);
             }
 
-            _mergedCollection.Clear();
+            _mergedCollections.Clear();
             _list.Clear();
         }
 
@@ -43,7 +43,7 @@ namespace Wcct.Infrastructure {
                 return true;
             }
 
-            foreach (var collection in _mergedCollection) {
+            foreach (var collection in _mergedCollections) {
                 if (collection.Contains(item)) {
                     return true;
                 }
@@ -66,7 +66,7 @@ namespace Wcct.Infrastructure {
         public int Count {
             get {
                 var count = _list.Count;
-                foreach (var collection in _mergedCollection) {
+                foreach (var collection in _mergedCollections) {
                     count += collection.Count;
                 }
 
@@ -87,7 +87,7 @@ namespace Wcct.Infrastructure {
         public bool Remove(T item) {
             var result = _list.Remove(item);
             if (result == false) {
-                foreach (var collection in _mergedCollection) {
+                foreach (var collection in _mergedCollections) {
                     result = collection.Remove(item);
                     if (result) {
                         break;
@@ -107,7 +107,7 @@ namespace Wcct.Infrastructure {
                 yield return item;
             }
 
-            foreach (var list in _mergedCollection) {
+            foreach (var list in _mergedCollections) {
                 foreach (var item in list) {
                     yield return item;
                 }
@@ -148,7 +148,7 @@ namespace Wcct.Infrastructure {
                 throw new ArgumentNullException("list");
             }
 
-            _mergedCollection.Add(list);
+            _mergedCollections.Add(list);
             CollectionChangedEventManager.AddListener(list, this);
             // Adding the same list twice merges it twice, and its items are then enumerated and
             // counted twice.
@@ -159,7 +159,7 @@ namespace Wcct.Infrastructure {
         }
 
         public bool RemoveMergedCollection(ISpecializedObservableCollection<T> list) {
-            if (_mergedCollection.Remove(list)) {
+            if (_mergedCollections.Remove(list)) {
                 CollectionChangedEventManager.RemoveListener(list, this);
                 if (list.Count > 0) {
                     var args = new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset);
@@ -180,7 +180,7 @@ namespace Wcct.Infrastructure {
         /// </summary>
         private int GetMergedCollectionOffset(ISpecializedObservableCollection<T> list) {
             var offset = _list.Count;
-            foreach (var collection in _mergedCollection) {
+            foreach (var collection in _mergedCollections) {
                 if (list == collection) {
                     return offset;
                 }
@@ -260,7 +260,7 @@ namespace Wcct.Infrastructure {
         #endregion ICollection
 
         private readonly ISpecializedObservableCollection<T> _list;
-        private readonly List<ISpecializedObservableCollection<T>> _mergedCollection;
+        private readonly List<ISpecializedObservableCollection<T>> _mergedCollections;
         private readonly object _syncRoot = new object();
     }
 }
